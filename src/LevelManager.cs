@@ -657,6 +657,7 @@ public class LevelManager : MonoBehaviour
 
 
         uimanager.CompletePannel();
+        cashManager.GoForReward(levelCash, timeAmount);
         StopCoroutine("forlevelcomplete");
     }
 
@@ -785,7 +786,13 @@ public class LevelManager : MonoBehaviour
 
     public void DoRespwan()
     {
+        playerHealth.reset();
+    }
 
+    IEnumerator ReSpwanGyro()
+    {
+        DoRespwan();
+        yield return null;
     }
 
     public void StartTestTime()
@@ -848,6 +855,7 @@ public class LevelManager : MonoBehaviour
         Debug.Log("just started");
         while(true)
         {           
+            vehicleArrow.transform.LookAt(targetPositionForArrow.transform);
             yield return null;
         }
     }

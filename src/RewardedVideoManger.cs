@@ -20,6 +20,13 @@ public class RewardedVideoManger : MonoBehaviour
     	 ConsoliAds.onRewardedVideoAdCompletedEvent += CompleteReward;
    
     }
+
+    // A scene load destroys this instance; its handler goes with it, so a later video revives
+    // only the new scene's player.
+    private void OnDisable()
+    {
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= CompleteReward;
+    }
     void Start()
     {
     	RVshown = false;

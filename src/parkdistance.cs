@@ -106,5 +106,8 @@ public class parkdistance : MonoBehaviour {
     }
     IEnumerator GoToFail() {
         yield return new WaitForSeconds(0.5f);
+        LevelManager levelmanager = FindObjectOfType(typeof(LevelManager)) as LevelManager;
+        levelmanager.hitfail = true;
+        levelmanager.levelFail();
     }
 }
