@@ -164,10 +164,10 @@ public class LevelTests : HostTest
         int left = level.timeAmount;
         Run("click LevelManager.onPause", "wait 5");
         Assert.True(Shown("PausePanel"));
-        Assert.Equal((0f, left, false), (Time.timeScale, level.timeAmount, level.soundcontroller.backgroundMusic.isPlaying));
+        Assert.Equal((0f, left, 1), (Time.timeScale, level.timeAmount, Count("music stops")));
         Run("click LevelManager.OnResume");
         Assert.False(Shown("PausePanel"));
-        Assert.Equal((1f, left - 1, true), (Time.timeScale, level.timeAmount, level.soundcontroller.backgroundMusic.isPlaying));
+        Assert.Equal((1f, left - 1, 2), (Time.timeScale, level.timeAmount, Count("music plays")));
     }
 
     [Fact]

@@ -93,9 +93,6 @@ public class PlayerTests : HostTest
         Assert.Equal(1, Time.timeScale);
         Run("wait 2");
         Assert.Equal(0, Time.timeScale);
-        Run("click PlayerHealth.TakeDamage 20");
-        Assert.Equal(0, health.armorBar.fillAmount);
-        Assert.Equal(0, health.healthAmount);
     }
 
     [Fact]

@@ -99,19 +99,9 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public bool isPlaying;
+        public void Play() => Debug.Log(gameObject.name + " music plays");
 
-        public void Play()
-        {
-            isPlaying = true;
-            Debug.Log(gameObject.name + " music plays");
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
-            Debug.Log(gameObject.name + " music stops");
-        }
+        public void Stop() => Debug.Log(gameObject.name + " music stops");
 
         public void PlayOneShot(AudioClip clip) => Debug.Log(gameObject.name + " plays sound " + clip.name);
     }
