@@ -73,8 +73,6 @@ static class Scenes
 
     static void Gameplay()
     {
-        // The ground lies under everything, so downward rays always hit something.
-        Block("Ground", "Untagged", 0, -1, 0, 10000, 2, 10000);
         Block("Buildings", "Buildings", 0, 10, 200, 10, 20, 10);
         var landing = Block("LandingPad", "Landing", 0, 0, 300, 40, 0.5f, 40).gameObject;
 
@@ -90,6 +88,7 @@ static class Scenes
         shooting.weaponControler = helicopter.AddComponent<WeaponController>();
         var park = helicopter.AddComponent<parkdistance>();
         park.RayCastRange = 50;
+        park.layer = ~0;
         park.ray1Point = Make("RayFront", helicopter, true, 0, 6, 2);
         park.ray2Point = Make("RayBack", helicopter, true, 0, 6, -2);
         park.parkPointFr = Make("ParkPointFR", landing, true, 20, 0, 320);

@@ -154,7 +154,9 @@ public class CameraAdjustment : MonoBehaviour
     {
         var camAngles = m_transform.eulerAngles;
         m_orbitX = camAngles.y;
-        m_orbitY = camAngles.x;
+        // eulerAngles.x reads 0..360, so an upward tilt such as 355 is taken as -5 for the pitch
+        // limits.
+        m_orbitY = camAngles.x > 180 ? camAngles.x - 360 : camAngles.x;
         // Yaw limits are 25 degrees either side of the reached angle; eulerAngles.y lies in
         // 0..360, so 350 gives 325..375, which Quaternion.Euler accepts.
         orbitSettings.maxRotation = camAngles.y + 25;

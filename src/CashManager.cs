@@ -39,11 +39,11 @@ public class CashManager : MonoBehaviour
 
 		while (true) {
 			
-			// A wait this short still lasts a frame, so the text rises 25 per frame; a target of
-			// 110 stops at 125.
+			// A wait this short still lasts a frame, so the text rises 25 per frame and stops at the
+			// target.
 			yield return new WaitForSeconds (0.0000001f);
 	
-			count1 = count1 + 25;
+			count1 = Mathf.Min(count1 + 25, objRewardCashCount);
 
 			objReward.text = "$ " + count1;
 
@@ -64,7 +64,7 @@ public class CashManager : MonoBehaviour
 
 			yield return new WaitForSeconds (0.0005f);
 
-			count2 = count2+ 5;
+			count2 = Mathf.Min(count2+ 5, timeRewardCashCount);
 
 			timeReward.text = "$ " + count2;
 

@@ -94,6 +94,8 @@ public class PlayerHealth : MonoBehaviour {
 	{
 		healthAmount = totalHealth;
 		armorAmount = totalArmor;
+		healthBar.fillAmount = 1;
+		armorBar.fillAmount = 1;
 
 		// The animal's own life is restored too, so the two stay in step.
 		levelmanager.wolf.GetComponent<MalbersAnimations.Animal> ().life = totalHealth;

@@ -44,13 +44,13 @@ public class parkdistance : MonoBehaviour {
         var hell2 = ray2Point.transform.TransformDirection(-Vector3.up) * RayCastRange;
         Debug.DrawRay(ray1Point.transform.position + new Vector3(raycast1offsetX, raycast1offsetY, raycast1offsetZ), hell1, Color.green);
         Debug.DrawRay(ray2Point.transform.position + new Vector3(raycast2offsetX, raycast2offsetY, raycast2offsetZ), hell2, Color.red);
-        if (Physics.Raycast(ray1Point.transform.position + new Vector3(raycast1offsetX, raycast1offsetY, raycast1offsetZ), hell1, out hit1)) {
+        if (Physics.Raycast(ray1Point.transform.position + new Vector3(raycast1offsetX, raycast1offsetY, raycast1offsetZ), hell1, out hit1, RayCastRange, layer)) {
         }
-        if (Physics.Raycast(ray2Point.transform.position + new Vector3(raycast2offsetX, raycast2offsetY, raycast2offsetZ), hell2, out hit2)) {
+        if (Physics.Raycast(ray2Point.transform.position + new Vector3(raycast2offsetX, raycast2offsetY, raycast2offsetZ), hell2, out hit2, RayCastRange, layer)) {
         }
-        // Both rays must hit "Buildings"; if only one does, a building collision starts the fail
-        // delay.
-        if (hit1.transform.gameObject.tag.Contains("Buildings") && hit2.transform.gameObject.tag.Contains("Buildings")) {
+        // Both rays must hit "Buildings" within RayCastRange on the layer mask; a ray that hits
+        // nothing leaves no transform. If either misses, a building collision starts the fail delay.
+        if (hit1.transform != null && hit1.transform.gameObject.tag.Contains("Buildings") && hit2.transform != null && hit2.transform.gameObject.tag.Contains("Buildings")) {
             dontdestroy = true;
         } else {
             dontdestroy = false;

@@ -102,7 +102,7 @@ public class LevelTests : HostTest
         Run("wait 5");
         int cash = PlayerPrefs.GetInt("PlayerCash") - 1000, timeCash = cash - 200;
         Assert.Equal(("$ 200", "$ " + timeCash, "" + cash), (Find<CashManager>().objReward.text, Find<CashManager>().timeReward.text, Find<CashManager>().totalRewardAmount.text));
-        Assert.InRange(timeCash, level.timeAmount, level.timeAmount + 4);
+        Assert.Equal(level.timeAmount, timeCash);
         Assert.True(Shown("TotalReward"));
     }
 

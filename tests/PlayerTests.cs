@@ -67,13 +67,16 @@ public class PlayerTests : HostTest
     {
         var level = StartPlay();
         var camera = level.vehicelCam;
+        // Tilted upward, so the reached pitch reads just below 360.
+        Find<CameraAdjustment>().cameraPoint.transform.rotation = Quaternion.Euler(-5, 40, 0);
         Run("click CameraAdjustment.shiftCamera");
         Assert.False(camera.enabled);
         Run("wait 1.5");
         Assert.True(Shown("TurretControls"));
-        float reached = camera.transform.eulerAngles.y;
+        float reached = camera.transform.eulerAngles.y, pitch = camera.transform.eulerAngles.x;
         Run("swipe 100 0", "wait 3");
         Assert.Equal(reached + 25, camera.transform.eulerAngles.y, 0.01);
+        Assert.Equal(pitch, camera.transform.eulerAngles.x, 0.01);
         Run("swipe -100 0", "wait 3", "swipe 0 0");
         Assert.Equal(reached - 25, camera.transform.eulerAngles.y, 0.01);
         Run("click CameraAdjustment.shiftToVCC", "wait 2");
@@ -210,6 +213,19 @@ public class PlayerTests : HostTest
         level.helicopter.transform.SetPositionAndRotation(new Vector3(0, 25, 200), Quaternion.identity);
         Run("wait 0.1", "hit Helicopter Buildings", "wait 3");
         Assert.False(level.hitfail || Shown("FailPanel"));
+        var park = level.helicopter.GetComponent<parkdistance>();
+        park.layer = 1;
+        // Open air, 80 units above the roof past the 50 unit range, and a roof off the layer mask.
+        foreach (var (x, y, roofLayer) in new[] { (100, 25, 0), (0, 100, 0), (0, 25, 8) })
+        {
+            level.helicopter.transform.position = new Vector3(0, 25, 200);
+            Run("wait 0.1");
+            Assert.True(park.dontdestroy);
+            GameObject.Find("Buildings").layer = roofLayer;
+            level.helicopter.transform.position = new Vector3(x, y, 200);
+            Run("wait 0.1");
+            Assert.False(park.dontdestroy);
+        }
     }
 
     [Fact]

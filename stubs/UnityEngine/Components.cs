@@ -7,15 +7,15 @@ namespace UnityEngine
 {
     public static class Physics
     {
-        /// <summary>Unlimited length; the nearest box collider on an active object is hit.</summary>
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
+        /// <summary>The nearest box collider on an active object in the mask within maxDistance is hit.</summary>
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = default;
-            float nearest = float.PositiveInfinity;
+            float nearest = maxDistance;
             foreach (var box in Object.FindObjectsOfType<BoxCollider>())
             {
-                float distance = box.Distance(origin, direction);
-                if (distance < nearest)
+                float distance = box.Distance(origin, direction * (1 / direction.magnitude));
+                if ((layerMask & 1 << box.gameObject.layer) != 0 && distance <= nearest)
                 {
                     nearest = distance;
                     hitInfo.transform = box.transform;
@@ -30,7 +30,13 @@ namespace UnityEngine
         public Transform transform;
     }
 
-    public struct LayerMask { }
+    public struct LayerMask
+    {
+        int value;
+
+        public static implicit operator int(LayerMask mask) => mask.value;
+        public static implicit operator LayerMask(int value) => new LayerMask { value = value };
+    }
 
     public class Collider : Component { }
 

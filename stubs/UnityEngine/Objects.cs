@@ -23,6 +23,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         public string tag = "Untagged";
+        public int layer;
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; }
         public GameObject gameObject => this;
