@@ -40,13 +40,13 @@ public class parkdistance : MonoBehaviour {
     }
 
     void FixedUpdate() {
-        var hell1 = ray1Point.transform.TransformDirection(-Vector3.up) * RayCastRange;
-        var hell2 = ray2Point.transform.TransformDirection(-Vector3.up) * RayCastRange;
-        Debug.DrawRay(ray1Point.transform.position + new Vector3(raycast1offsetX, raycast1offsetY, raycast1offsetZ), hell1, Color.green);
-        Debug.DrawRay(ray2Point.transform.position + new Vector3(raycast2offsetX, raycast2offsetY, raycast2offsetZ), hell2, Color.red);
-        if (Physics.Raycast(ray1Point.transform.position + new Vector3(raycast1offsetX, raycast1offsetY, raycast1offsetZ), hell1, out hit1, RayCastRange, layer)) {
+        var ray1Direction = ray1Point.transform.TransformDirection(-Vector3.up) * RayCastRange;
+        var ray2Direction = ray2Point.transform.TransformDirection(-Vector3.up) * RayCastRange;
+        Debug.DrawRay(ray1Point.transform.position + new Vector3(raycast1offsetX, raycast1offsetY, raycast1offsetZ), ray1Direction, Color.green);
+        Debug.DrawRay(ray2Point.transform.position + new Vector3(raycast2offsetX, raycast2offsetY, raycast2offsetZ), ray2Direction, Color.red);
+        if (Physics.Raycast(ray1Point.transform.position + new Vector3(raycast1offsetX, raycast1offsetY, raycast1offsetZ), ray1Direction, out hit1, RayCastRange, layer)) {
         }
-        if (Physics.Raycast(ray2Point.transform.position + new Vector3(raycast2offsetX, raycast2offsetY, raycast2offsetZ), hell2, out hit2, RayCastRange, layer)) {
+        if (Physics.Raycast(ray2Point.transform.position + new Vector3(raycast2offsetX, raycast2offsetY, raycast2offsetZ), ray2Direction, out hit2, RayCastRange, layer)) {
         }
         // Both rays must hit "Buildings" within RayCastRange on the layer mask; a ray that hits
         // nothing leaves no transform. If either misses, a building collision starts the fail delay.
@@ -56,27 +56,27 @@ public class parkdistance : MonoBehaviour {
             dontdestroy = false;
         }
     }
-    void OnCollisionEnter(Collision hell) {
+    void OnCollisionEnter(Collision collision) {
         // Contains matches part of a tag, so any tag that holds "Buildings" or "Landing" counts.
-        if (hell.gameObject.tag.Contains("Buildings")) {
+        if (collision.gameObject.tag.Contains("Buildings")) {
             if (!dontdestroy) {
-                foreach (ContactPoint contact in hell.contacts) {
+                foreach (ContactPoint contact in collision.contacts) {
                 }
                 StartCoroutine("GoToFail");
             }
-        } else if (hell.gameObject.tag.Contains("Landing")) {
+        } else if (collision.gameObject.tag.Contains("Landing")) {
             // Started by name so OnCollisionExit can stop it by name; a string StopCoroutine only
             // stops coroutines started with a string.
             StartCoroutine("PerfectPark");
         }
     }
-    void OnTriggerEnter(Collider check) {
-        if (check.gameObject.tag.Contains("CheckPoint")) {
-        } else if (check.gameObject.tag.Contains("Plaza")) {
+    void OnTriggerEnter(Collider other) {
+        if (other.gameObject.tag.Contains("CheckPoint")) {
+        } else if (other.gameObject.tag.Contains("Plaza")) {
         }
     }
-    void OnCollisionExit(Collision checkout) {
-        if (checkout.gameObject.tag.Contains("Landing")) {
+    void OnCollisionExit(Collision collision) {
+        if (collision.gameObject.tag.Contains("Landing")) {
             StopCoroutine("PerfectPark");
         }
     }
