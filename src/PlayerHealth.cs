@@ -33,7 +33,7 @@ public class PlayerHealth : MonoBehaviour {
 
 		
 		}
-	public float TakeDamage(float damgeAmount)
+	public float TakeDamage(float damageAmount)
 	{
 
 
@@ -41,13 +41,13 @@ public class PlayerHealth : MonoBehaviour {
 		{
 			
 
-			damageToDone = damgeAmount;
+			damageToDone = damageAmount;
 
 			if (armorAmount > 0) {
 				// While any armour remains, the hit is halved and the same half is taken from both
 				// armour and health. For example, 20 damage with 5 armour leaves armour at 0 and
 				// takes 10 health.
-				damageToDone = damgeAmount * 0.5f;
+				damageToDone = damageAmount * 0.5f;
 
 				armorAmount = armorAmount-damageToDone;
 				armorAmount = armorAmount > 0 ? armorAmount :0;
