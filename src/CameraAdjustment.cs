@@ -125,7 +125,7 @@ public class CameraAdjustment : MonoBehaviour
         StopCoroutine("CameraSmoothing"); //stop CameraSmoothing coroutine
         StartCoroutine("CameraSmoothingBack"); //start camerasmootingback coroutine
 
-        // Restores the pose captured by InitialzeGunOrbit.
+        // Restores the pose captured by InitializeGunOrbit.
         gun_transform.localEulerAngles = gunrest; //reset at the last position of camera point before switching to turret camera
 
         Invoke("stopCameraBackSmoothing", 2f); //2 sec to reach original position
@@ -162,10 +162,10 @@ public class CameraAdjustment : MonoBehaviour
         orbitSettings.maxRotation = camAngles.y + 25;
         orbitSettings.minRotation = camAngles.y - 25;
 
-        InitialzeGunOrbit();
+        InitializeGunOrbit();
     }
 
-    private void InitialzeGunOrbit()
+    private void InitializeGunOrbit()
     {
         // Read back as localEulerAngles, so y comes back near 359.841 and the gun limits become
         // about 334.8..384.8.
