@@ -19,7 +19,7 @@ public class LevelManager : MonoBehaviour
     public bool timefail, hitfail;
     public Text turnAlertText,stationAlertText;
     public int timeAmount;
-    int mint, sec;
+    int minutes, seconds;
     public  GameObject vehicleArrow, targetPositionForArrow;
         public GameObject animCam;
 
@@ -93,7 +93,7 @@ public class LevelManager : MonoBehaviour
     public GameObject tutorialImg;
     public GameObject carFuel;
     public float fuelPalenty,fuelAmount;
-    //Miniobejcive
+    //Mini objective
     public GameObject miniObj;
     public Text miniObjText;
    
@@ -142,9 +142,9 @@ public class LevelManager : MonoBehaviour
                     // seconds the label shows 200/60 = 3 minutes and 200%60 = 20 seconds, " 3:20".
                     levelCash = 200;
                     timeAmount = 200;
-                    mint = timeAmount / 60;
-                    sec = timeAmount % 60;
-                    timeText.text = " " + mint + ":" + sec;
+                    minutes = timeAmount / 60;
+                    seconds = timeAmount % 60;
+                    timeText.text = " " + minutes + ":" + seconds;
                     // totalCount is the kill target for one wave, shown as "Kill n/totalCount".
                     // The thresholds in enemyDeadCountCheck are multiples of it.
                     totalCount = 2;
@@ -163,9 +163,9 @@ public class LevelManager : MonoBehaviour
                 {
                     levelCash = 300;
                     timeAmount = 300;
-                    mint = timeAmount / 60;
-                    sec = timeAmount % 60;
-                    timeText.text = " " + mint + ":" + sec;
+                    minutes = timeAmount / 60;
+                    seconds = timeAmount % 60;
+                    timeText.text = " " + minutes + ":" + seconds;
                     VehicleCameraControl(0);
                     totalCount = 4;
                     vehicelCam.gameObject.SetActive(true);
@@ -178,9 +178,9 @@ public class LevelManager : MonoBehaviour
                 {
                     levelCash = 450;
                     timeAmount = 450;
-                    mint = timeAmount / 60;
-                    sec = timeAmount % 60;
-                    timeText.text = " " + mint + ":" + sec;
+                    minutes = timeAmount / 60;
+                    seconds = timeAmount % 60;
+                    timeText.text = " " + minutes + ":" + seconds;
                     VehicleCameraControl(0);
                     // Three waves of 2 kills each. enemyDeadCountCheck opens portal 2 at 2 kills,
                     // portal 3 at 4 and the finish at 6.
@@ -195,9 +195,9 @@ public class LevelManager : MonoBehaviour
                 {
                     levelCash = 450;
                     timeAmount = 450;
-                    mint = timeAmount / 60;
-                    sec = timeAmount % 60;
-                    timeText.text = " " + mint + ":" + sec;
+                    minutes = timeAmount / 60;
+                    seconds = timeAmount % 60;
+                    timeText.text = " " + minutes + ":" + seconds;
                     totalCount = 3;
                     vehicelCam.gameObject.SetActive(true);
                     VehicleCameraControl(0);
@@ -211,9 +211,9 @@ public class LevelManager : MonoBehaviour
                 {
                     levelCash = 500;
                     timeAmount = 500;
-                    mint = timeAmount / 60;
-                    sec = timeAmount % 60;
-                    timeText.text = " " + mint + ":" + sec;
+                    minutes = timeAmount / 60;
+                    seconds = timeAmount % 60;
+                    timeText.text = " " + minutes + ":" + seconds;
                     totalCount = 4;
                     VehicleCameraControl(0);
                     vehicelCam.gameObject.SetActive(true);
@@ -226,9 +226,9 @@ public class LevelManager : MonoBehaviour
                 {
                     levelCash = 540;
                     timeAmount = 540;
-                    mint = timeAmount / 60;
-                    sec = timeAmount % 60;
-                    timeText.text = " " + mint + ":" + sec;
+                    minutes = timeAmount / 60;
+                    seconds = timeAmount % 60;
+                    timeText.text = " " + minutes + ":" + seconds;
                     totalCount = 5;
                     VehicleCameraControl(0);
                     vehicelCam.gameObject.SetActive(true); wolf.transform.SetPositionAndRotation(level6WolfSpwanPoint.transform.position, level6WolfSpwanPoint.transform.rotation);
@@ -240,9 +240,9 @@ public class LevelManager : MonoBehaviour
                 {
                     levelCash = 540;
                     timeAmount = 540;
-                    mint = timeAmount / 60;
-                    sec = timeAmount % 60;
-                    timeText.text = " " + mint + ":" + sec;
+                    minutes = timeAmount / 60;
+                    seconds = timeAmount % 60;
+                    timeText.text = " " + minutes + ":" + seconds;
                     totalCount = 3;
                     VehicleCameraControl(0);
                     vehicelCam.gameObject.SetActive(true);
@@ -255,9 +255,9 @@ public class LevelManager : MonoBehaviour
                 {
                     levelCash = 540;
                     timeAmount = 540;
-                    mint = timeAmount / 60;
-                    sec = timeAmount % 60;
-                    timeText.text = " " + mint + ":" + sec;
+                    minutes = timeAmount / 60;
+                    seconds = timeAmount % 60;
+                    timeText.text = " " + minutes + ":" + seconds;
                     totalCount = 5;
                     VehicleCameraControl(0);
                     vehicelCam.gameObject.SetActive(true); wolf.transform.SetPositionAndRotation(level8WolfSpwanPoint.transform.position, level8WolfSpwanPoint.transform.rotation);
@@ -269,9 +269,9 @@ public class LevelManager : MonoBehaviour
                 {
                     levelCash = 540;
                     timeAmount = 540;
-                    mint = timeAmount / 60;
-                    sec = timeAmount % 60;
-                    timeText.text = " " + mint + ":" + sec;
+                    minutes = timeAmount / 60;
+                    seconds = timeAmount % 60;
+                    timeText.text = " " + minutes + ":" + seconds;
                     totalCount = 6;
                     VehicleCameraControl(0);
                     vehicelCam.gameObject.SetActive(true);
@@ -286,9 +286,9 @@ public class LevelManager : MonoBehaviour
                     // on its first tick.
                     levelCash = 540;
                     timeAmount = 540;
-                    mint = timeAmount / 60;
-                    sec = timeAmount % 60;
-                    timeText.text = " " + mint + ":" + sec;
+                    minutes = timeAmount / 60;
+                    seconds = timeAmount % 60;
+                    timeText.text = " " + minutes + ":" + seconds;
                     totalCount = 6;
                     VehicleCameraControl(0);
                     vehicelCam.gameObject.SetActive(true);
@@ -812,23 +812,23 @@ public class LevelManager : MonoBehaviour
         
         while (true)
         {
-            mint = timeAmount / 60;
-            sec = timeAmount % 60;
-            if (mint < 10 && sec < 10)
+            minutes = timeAmount / 60;
+            seconds = timeAmount % 60;
+            if (minutes < 10 && seconds < 10)
             {
-                timeText.text = " 0" + mint + ":" + "0" + sec;
+                timeText.text = " 0" + minutes + ":" + "0" + seconds;
             }
-            else if (mint < 10)
+            else if (minutes < 10)
             {
-                timeText.text = " 0" + mint + ":" + sec;
+                timeText.text = " 0" + minutes + ":" + seconds;
             }
-            else if (sec < 10)
+            else if (seconds < 10)
             {
-                timeText.text = " " + mint + ":" + "0" + sec;
+                timeText.text = " " + minutes + ":" + "0" + seconds;
             }
             else
             {
-                timeText.text = " " + mint + ":" + sec;
+                timeText.text = " " + minutes + ":" + seconds;
             }
 
             timeAmount -= 1;
