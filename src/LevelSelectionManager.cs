@@ -29,7 +29,7 @@ public class LevelSelectionManager : MonoBehaviour
     public Sprite[] levelDefaultSprites;
     int counter;
     int count;
-    AsyncOperation asyn;
+    AsyncOperation asyncLoad;
     public Image barimage;
     void Start()
     {
@@ -93,9 +93,9 @@ public class LevelSelectionManager : MonoBehaviour
             else
             {
                 loadingPanel.SetActive(true);
-                asyn = Application.LoadLevelAsync(gamePlaySceneName);
+                asyncLoad = Application.LoadLevelAsync(gamePlaySceneName);
                 // Activation is held back so the loading panel stays up until Update releases it.
-                asyn.allowSceneActivation = false;
+                asyncLoad.allowSceneActivation = false;
             }
         }
         else
@@ -105,15 +105,15 @@ public class LevelSelectionManager : MonoBehaviour
     }
     void Update()
     {
-        if (asyn != null)
+        if (asyncLoad != null)
         {
             // Turns the loading image 10 degrees per frame while a load is pending.
             barimage.gameObject.transform.Rotate(0, 0, -10);
             // Unity stops reporting progress at 0.9 while activation is held, so this is the point
             // where the load has finished.
-            if (!asyn.isDone && asyn.progress == 0.9f)
+            if (!asyncLoad.isDone && asyncLoad.progress == 0.9f)
             {
-                asyn.allowSceneActivation = true;
+                asyncLoad.allowSceneActivation = true;
             }
         }
     }
