@@ -910,13 +910,13 @@ public class LevelManager : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         // The model takes the wolf's pose before the wolf is switched off, so the animation starts
         // where the player was.
-        tranformationModel.transform.SetPositionAndRotation(wolf.gameObject.transform.position, wolf.gameObject.transform.rotation);
+        tranformationModel.transform.SetPositionAndRotation(wolf.transform.position, wolf.transform.rotation);
         wolf.SetActive(false);
         vehicelCam.gameObject.SetActive(false);
         tranformationModel.SetActive(true);
         uimanager.ChangeUiState(UiManager.UiStates.pauseOnly);
         yield return new WaitForSeconds(1f);
-        tranformationModel.gameObject.GetComponentInChildren<Animator>().SetTrigger("ToHelicoptor");
+        tranformationModel.GetComponentInChildren<Animator>().SetTrigger("ToHelicoptor");
         soundcontroller.PlayTranformationSound();
         yield return new WaitForSeconds(2f);
         ReplaceHeli();
@@ -951,7 +951,7 @@ public class LevelManager : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         tranformationModel.SetActive(false);
         vehicelCam.gameObject.SetActive(true);
-        helicopter.transform.SetPositionAndRotation(wolf.gameObject.transform.position, wolf.transform.rotation);
+        helicopter.transform.SetPositionAndRotation(wolf.transform.position, wolf.transform.rotation);
         helicopter.SetActive(true);        
         uimanager.ChangeUiState(UiManager.UiStates.heliControls);
         // The camera is given the helicopter settings after the camera object is switched back on.
@@ -972,13 +972,13 @@ public class LevelManager : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         // The model is placed slightly below and ahead of the helicopter, by (0, -0.1, 0.5) in
         // world axes.
-        tranformationModel.transform.SetPositionAndRotation(helicopter.gameObject.transform.position+new Vector3(0,-0.1f,0.5f), helicopter.gameObject.transform.rotation);
+        tranformationModel.transform.SetPositionAndRotation(helicopter.transform.position+new Vector3(0,-0.1f,0.5f), helicopter.transform.rotation);
         helicopter.SetActive(false);
         tranformationModel.SetActive(true);
         vehicelCam.gameObject.SetActive(false);   
         uimanager.ChangeUiState(UiManager.UiStates.pauseOnly);
         yield return new WaitForSeconds(1f);
-        tranformationModel.gameObject.GetComponentInChildren<Animator>().SetTrigger("ToWolf");
+        tranformationModel.GetComponentInChildren<Animator>().SetTrigger("ToWolf");
         soundcontroller.PlayTranformationSound();
         yield return new WaitForSeconds(2f);
         ReplaceWolf();
@@ -1010,7 +1010,7 @@ public class LevelManager : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         tranformationModel.SetActive(false);
         vehicelCam.gameObject.SetActive(true);
-        wolf.transform.SetPositionAndRotation(helicopter.gameObject.transform.position, helicopter.transform.rotation);
+        wolf.transform.SetPositionAndRotation(helicopter.transform.position, helicopter.transform.rotation);
         wolf.SetActive(true);       
         uimanager.ChangeUiState(UiManager.UiStates.wolfControls);
         VehicleCameraControl(0);

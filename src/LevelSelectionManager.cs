@@ -43,7 +43,7 @@ public class LevelSelectionManager : MonoBehaviour
         for (int i = 0; i <= unlockcounter; i++)
         {
             controller[i].islock = false;
-            controller[i].lockImage.GetComponent<Image>().enabled = false;
+            controller[i].lockImage.enabled = false;
         }
     }
 

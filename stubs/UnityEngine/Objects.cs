@@ -26,7 +26,6 @@ namespace UnityEngine
         public int layer;
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; }
-        public GameObject gameObject => this;
         internal readonly List<Component> components = new List<Component>();
 
         public GameObject(string name)
