@@ -28,9 +28,9 @@ public class HeliShooting : MonoBehaviour
         }
     }
 
-    public void ShootFire(bool check)
+    public void ShootFire(bool fire)
     {
-        firing = check;
+        firing = fire;
 
 
     }
